@@ -1,0 +1,6 @@
+#!/usr/bin/env bash
+# Runs the tests against the stand-ins of stubs/
+set -e
+cd "$(dirname "$0")"
+. stubs/start.sh
+dotnet test tests/Clients.Dejavoo.Tests
