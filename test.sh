@@ -3,4 +3,5 @@
 set -e
 cd "$(dirname "$0")"
 . stubs/start.sh
+dotnet build example -v q -nologo
 dotnet test tests/Clients.Dejavoo.Tests
