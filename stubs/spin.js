@@ -39,7 +39,7 @@ const routes = {
     t.Voided = true;
     return approved(t);
   },
-  'v2/Payment/Status': b => find(b.referenceid) ? approved(find(b.referenceid)) : error('1003', 'Transaction not found'),
+  'v2/Payment/Status': b => { const t = find(b.referenceid); return t ? approved(t) : error('1003', 'Transaction not found'); },
   'v2/Payment/StatusList': b => approved({ Transactions: batch.filter(t =>
     t.TransactionNumber >= b.transactionfromindex && t.TransactionNumber <= b.transactiontoindex &&
     (!b.paymenttype || t.PaymentType === b.paymenttype)) }),
