@@ -7,7 +7,7 @@ export DEJAVOO_SERVER=http://127.0.0.1:18080/ DEJAVOO_TPN=TPN100 DEJAVOO_AUTHKEY
 export AWS_ENDPOINT_URL_S3=http://127.0.0.1:18090 AWS_REQUEST_CHECKSUM_CALCULATION=when_required
 
 node stubs/spin.js 18080 "$DEJAVOO_TPN" "$DEJAVOO_AUTHKEY" & pids=$!
-node stubs/s3.js 18090 "$(mktemp -d)" "$DEJAVOO_BUCKET" & pids="$pids $!"
+node --openssl-legacy-provider stubs/s3.js 18090 "$(mktemp -d)" "$DEJAVOO_BUCKET" & pids="$pids $!"
 trap 'kill $pids' EXIT
 
 for port in 18080 18090; do

@@ -68,6 +68,21 @@ namespace Clients.Dejavoo.Tests
         }
 
         [Fact]
+        public void GetPayments_ReadsEveryPageOfKeys()
+        {
+            var settings = Settings(_tpn);
+            settings.BucketName = $"pages-{_tpn}";
+            _client.SentToS3(settings, client =>
+            {
+                client.PutBucket(settings.BucketName);
+                for (var i = 0; i < 1000; i++)
+                    _client.CreateFile(client, settings, $"a{i:D4}", "{}");
+                _client.CreateFile(client, settings, $"pay_{_tpn}_1.json", Payment("P1"));
+            });
+            Assert.Equal("P1", Assert.Single(_client.GetPayments(settings, new string[0])).Id);
+        }
+
+        [Fact]
         public void GetPayments_LeavesOutExcludedAndBrokenFiles()
         {
             Create($"pay_{_tpn}_1.json", Payment("E1"));

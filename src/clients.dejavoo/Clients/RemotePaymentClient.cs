@@ -200,9 +200,15 @@ namespace Clients.Dejavoo.Clients
             {
                 BucketName = settings.BucketName
             };
-            var response = client.ListObjectsV2(request);
-
-            var keys = response.S3Objects.Select(item => item.Key).ToArray();
+            var keys = new string[0];
+            ListObjectsV2Response response;
+            do
+            {
+                response = client.ListObjectsV2(request);
+                keys = keys.Concat(response.S3Objects.Select(item => item.Key)).ToArray();
+                request.ContinuationToken = response.NextContinuationToken;
+            }
+            while (response.IsTruncated);
 
             try
             {
