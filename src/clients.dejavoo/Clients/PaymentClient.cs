@@ -78,10 +78,9 @@ namespace Clients.Dejavoo.Clients
             _config = config;
             _logger = logger;
 
-            
             ServicePointManager.UseNagleAlgorithm = false;
 
-            _client  = new(_config.Server);
+            _client = new(_config.Server);
             _client.UseNewtonsoftJson();
         }
 
