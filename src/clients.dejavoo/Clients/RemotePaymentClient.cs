@@ -82,13 +82,13 @@ namespace Clients.Dejavoo.Clients
             try
             {
                 var sb = new StringBuilder()
-                    .AppendLine($"[AWS S3] Request transactions.");
+                    .AppendLine("[AWS S3] Request transactions.");
 
                 if (settings.TpnList.Any())
                 {
                     sb = sb
                         .AppendLine()
-                        .AppendLine($"TPN's:");
+                        .AppendLine("TPN's:");
                     foreach (var tpn in settings.TpnList)
                         sb = sb.AppendLine($"  '{tpn}'");
                 }
@@ -101,7 +101,7 @@ namespace Clients.Dejavoo.Clients
                 {
                     sb = sb
                         .AppendLine()
-                        .AppendLine($"Excluded lines:");
+                        .AppendLine("Excluded lines:");
                     foreach (var line in excludedLines)
                         sb = sb.AppendLine($"  '{line}'");
                 }
@@ -114,13 +114,13 @@ namespace Clients.Dejavoo.Clients
                 {
                     sb = sb
                        .AppendLine()
-                       .AppendLine($"List of transactions:");
+                       .AppendLine("List of transactions:");
                     foreach (var item in data)
                         sb = sb.AppendLine($"  '{item.FileKey}'");
                 }
                 else
                 {
-                    sb = sb.AppendLine($"No transactions received.");
+                    sb = sb.AppendLine("No transactions received.");
                 }
 
                 _logger.Information(sb.ToString());
@@ -213,19 +213,19 @@ namespace Clients.Dejavoo.Clients
             try
             {
                 var sb = new StringBuilder()
-                    .AppendLine($"[AWS S3] Request list objects.");
+                    .AppendLine("[AWS S3] Request list objects.");
 
                 if (keys.Any())
                 {
                     sb = sb
                         .AppendLine()
-                        .AppendLine($"Keys:");
+                        .AppendLine("Keys:");
                     foreach (var key in keys)
                         sb = sb.AppendLine($"  '{key}'");
                 }
                 else
                 {
-                    sb = sb.AppendLine($"The key list was not received.");
+                    sb = sb.AppendLine("The key list was not received.");
                 }
 
                 _logger.Information(sb.ToString());
