@@ -9,6 +9,7 @@ using LazyCache;
 using Microsoft.Extensions.Caching.Memory;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -200,12 +201,12 @@ namespace Clients.Dejavoo.Clients
             {
                 BucketName = settings.BucketName
             };
-            var keys = new string[0];
+            var keys = new List<string>();
             ListObjectsV2Response response;
             do
             {
                 response = client.ListObjectsV2(request);
-                keys = keys.Concat(response.S3Objects.Select(item => item.Key)).ToArray();
+                keys.AddRange(response.S3Objects.Select(item => item.Key));
                 request.ContinuationToken = response.NextContinuationToken;
             }
             while (response.IsTruncated);
@@ -235,7 +236,7 @@ namespace Clients.Dejavoo.Clients
                 _logger.Error(e, e.Message);
             }
 
-            return keys;
+            return keys.ToArray();
         }
 
         /// <summary>
